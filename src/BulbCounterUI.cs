@@ -1,0 +1,45 @@
+using UnityEngine;
+using System.Collections;
+using UnityEngine.UI;
+
+public class BulbCounterUI : MonoBehaviour {
+
+    private Text text;
+    private int oldScore = 0;
+
+	void Start () 
+	{
+        text = GetComponent<Text>();
+	}
+
+    IEnumerator PopText()
+    {
+        float temp = 1.5f;
+        transform.localScale = Vector3.one * temp;
+        while (temp > 1f)
+        {
+            temp -= 2 * Time.deltaTime;
+            transform.localScale = Vector3.one * temp ;
+            yield return null;
+        }
+    }
+	
+	
+	void Update ()
+    {
+        int current = 0;
+        foreach (Bulb b in GameManager.instance.bulbs)
+        {
+            if (b.active)
+                current++;                
+        }
+        if(oldScore < current)
+        {
+            StopCoroutine(PopText());
+            StartCoroutine(PopText());
+        }
+
+        oldScore = current;
+        text.text = current + "/" + GameManager.instance.bulbs.Count;
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class OnlyShowOnWebGL : MonoBehaviour {
+    private void Start()
+    {
+        this.gameObject.SetActive(false);
+    }
+}

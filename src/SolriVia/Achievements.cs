@@ -1,0 +1,29 @@
+using SolriVia;
+
+namespace SolriVia
+{
+    public enum eStats
+    {
+        Test
+    }
+
+    public enum eAchievements
+    {
+        COMPLETE_SPECIAL_LEVEL_05 = 5,
+        COMPLETE_SPECIAL_LEVEL_10 = 10,
+        COMPLETE_SPECIAL_LEVEL_15 = 15,
+        COMPLETE_SPECIAL_LEVEL_20 = 20,
+        COMPLETE_SPECIAL_LEVEL_25 = 25,
+        COMPLETE_SPECIAL_LEVEL_30 = 30,
+        COMPLETE_SPECIAL_LEVEL_35 = 35,
+        COMPLETE_SPECIAL_LEVEL_40 = 40,
+        COMPLETE_SPECIAL_LEVEL_45 = 45,
+        COMPLETE_SPECIAL_LEVEL_50 = 50,
+        COMPLETE_SPECIAL_LEVEL_55 = 55,
+        COMPLETE_SPECIAL_LEVEL_60 = 60,
+        COMPLETE_SPECIAL_LEVEL_65 = 65,
+        COMPLETE_SPECIAL_LEVEL_70 = 70,
+        COMPLETE_SPECIAL_LEVEL_75 = 75,
+        COMPLETE_SPECIAL_LEVEL_80 = 80
+    }
+}

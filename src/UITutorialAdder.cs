@@ -1,0 +1,17 @@
+using SolriVia;
+using UnityEngine;
+
+public class UITutorialAdder : MonoBehaviour 
+{
+    public GameObject canvas;
+    public GameObject uITutorialPrefab;
+
+
+    private void Awake()
+    {
+    }
+    void Start()
+    {
+
+    }
+}
