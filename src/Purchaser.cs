@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Purchasing;
-using FullSerializer;
 using System;
 
 // Deriving the Purchaser class from IStoreListener enables it to receive messages from Unity Purchasing.

@@ -12,6 +12,6 @@ public class UITutorialAdder : MonoBehaviour
     }
     void Start()
     {
-
+        Instantiate(uITutorialPrefab, canvas.transform);
     }
 }
