@@ -58,7 +58,7 @@ public static class Program
                 if (toggle) toggle.isOn = !toggle.isOn;
                 break;
             case "key": Engine.PressKey(Enum.Parse<KeyCode>(rest)); break;
-            case "wait": frames = (int)(float.Parse(rest) / Engine.frameTime); break;
+            case "wait": frames = (int)(float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture) / Engine.frameTime); break;
             case "look": break;
             default: Console.WriteLine("commands: over X Z, down, up, click NAME, toggle NAME, key Escape, wait SECONDS, look"); break;
         }
