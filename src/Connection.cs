@@ -29,7 +29,7 @@ public class Connection
 
     public bool fed
     {
-        get { return head is EndNode && ends.Contains(head as EndNode); }
+        get { return ends.Contains(head as EndNode); }
     }
 
     public bool TryAddNode(Node node, bool neighbour = false)

@@ -52,9 +52,9 @@ public class GameManager : MonoBehaviour
             return;
 
         SetCurrentConnection(connection);
-        while (connection.nodes[connection.nodes.Count - 1] != node)
+        while (connection.head != node)
         {
-            Node removed = connection.nodes[connection.nodes.Count - 1];
+            Node removed = connection.head;
             connection.nodes.RemoveAt(connection.nodes.Count - 1);
             removed.currentlyConnectedTo = null;
             removed.highlighted = false;
