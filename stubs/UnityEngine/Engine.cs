@@ -49,11 +49,11 @@ namespace UnityEngine
                 if (mouseOver) Message(mouseOver, "OnMouseEnter");
             }
             if (mouseOver) Message(mouseOver, "OnMouseOver");
-            foreach (Behaviour b in Live()) if (Live(b)) Send(b, "Update");
+            Broadcast("Update");
             Resume(false);
             foreach (Routine r in invokes.Where(r => r.at <= time).ToList())
                 if (invokes.Remove(r) && Live(r.owner)) Send(r.owner, r.method);
-            foreach (Behaviour b in Live()) if (Live(b)) Send(b, "OnGUI");
+            Broadcast("OnGUI");
             Resume(true);
             if (pendingScene >= 0) Load();
             mouseDown = false;
@@ -81,7 +81,8 @@ namespace UnityEngine
 
         static bool Live(Behaviour b) { return b && b.enabled && b.gameObject.activeInHierarchy; }
         static List<Behaviour> Live() { return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Behaviour>()).ToList(); }
-        static void Message(GameObject go, string name) { if (go.activeInHierarchy) foreach (Behaviour b in go.components.OfType<Behaviour>().ToList()) if (Live(b)) Send(b, name); }
+        static void Broadcast(string name) { foreach (Behaviour b in Live()) if (Live(b)) Send(b, name); }
+        static void Message(GameObject go, string name) { foreach (Behaviour b in go.components.OfType<Behaviour>().ToList()) if (Live(b)) Send(b, name); }
 
         internal static void Wake(GameObject go)
         {
