@@ -71,8 +71,15 @@ public class AnimateObject : MonoBehaviour {
         if (!shaking) StartCoroutine(IShake(timer, intensity));
     }
 
+    // A shake stops with its object; the next Shake may start again.
+    void OnEnable()
+    {
+        shaking = false;
+    }
+
     IEnumerator IShake(float timer, float intensity)
     {
+        shaking = true;
         if (intensity > 0)
         {
             while (timer >= 0)
@@ -86,5 +93,6 @@ public class AnimateObject : MonoBehaviour {
         }
 		// Also runs when intensity is not positive.
 		transform.localPosition = homePos;
+		shaking = false;
     }
 }

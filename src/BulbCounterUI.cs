@@ -35,7 +35,7 @@ public class BulbCounterUI : MonoBehaviour {
         }
         if(oldScore < current)
         {
-            StopCoroutine(PopText());
+            StopAllCoroutines();
             StartCoroutine(PopText());
         }
 

@@ -26,8 +26,8 @@ public class ButtonSoundEventHandler : UGUIBehaviour
 	private void OnToggle(bool state)
 	{
 		const bool isTrue = true;
-		if (!state) GlobalSounds.PlayGlobal("Accept");
-        else if (state == isTrue) GlobalSounds.PlayGlobal("Reject");
+		if (!state) GlobalSounds.PlayGlobal("Reject");
+        else if (state == isTrue) GlobalSounds.PlayGlobal("Accept");
 	}
 	
 	private void OnClick()

@@ -3,6 +3,6 @@ using UnityEngine;
 public class OnlyShowOnWebGL : MonoBehaviour {
     private void Start()
     {
-        this.gameObject.SetActive(false);
+        if (Application.platform != RuntimePlatform.WebGLPlayer) this.gameObject.SetActive(false);
     }
 }

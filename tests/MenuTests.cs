@@ -37,6 +37,7 @@ public class MenuTests
         AnimateObject shaker = treat.GetComponent<AnimateObject>();
         shaker.bob = false;
         shaker.Shake(0.1f, 5);
+        shaker.Shake(1f, 5);
         More("wait 0.05");
         Assert.NotEqual(0, treat.localPosition.x);
         More("wait 0.2");
@@ -88,11 +89,11 @@ public class MenuTests
     public void AudioTogglesMuteTheirChannelWithSounds()
     {
         string look = Play(0, "toggle Music", "look");
-        Assert.Contains("sound: Reject", look);
+        Assert.Contains("sound: Accept", look);
         Assert.Contains("mixer: MusicVol -80 SoundVol 0", look);
         look = More("toggle Music", "toggle Sound", "look");
         Assert.Contains("mixer: MusicVol 0 SoundVol -80", look);
-        Assert.Contains("sound: Accept", More("toggle Sound"));
+        Assert.Contains("sound: Reject", More("toggle Sound"));
         Assert.Contains("sound: Accept", More("click Restore"));
 
         var mixer = new AudioMixer();
@@ -125,6 +126,10 @@ public class MenuTests
         string look = Play(0, "look");
         Assert.Contains("Version: Version 1.0.0\n", look);
         Assert.DoesNotContain("WebGLOnly", look);
+        Application.platform = RuntimePlatform.WebGLPlayer;
+        look = Play(0, "look");
+        Application.platform = RuntimePlatform.LinuxPlayer;
+        Assert.Contains("WebGLOnly: Play in the browser", look);
         Assert.Equal(2880, Find<CanvasScaler>("Canvas").referenceResolution.x);
     }
 

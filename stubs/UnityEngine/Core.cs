@@ -35,7 +35,7 @@ namespace UnityEngine
         public static void DrawLine(Vector3 from, Vector3 to) { }
     }
 
-    public enum RuntimePlatform { OSXPlayer, IPhonePlayer, LinuxPlayer }
+    public enum RuntimePlatform { OSXPlayer, IPhonePlayer, LinuxPlayer, WebGLPlayer }
 
     public static class Application
     {
@@ -43,7 +43,7 @@ namespace UnityEngine
         {
             get { return AppDomain.CurrentDomain.GetAssemblies().First(a => a.GetName().Name == "Assembly-CSharp").GetName().Version.ToString(3); }
         }
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+        public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
         public static void Quit() { Engine.quit = true; }
     }
 

@@ -149,6 +149,7 @@ namespace UnityEngine
     {
         public void StartCoroutine(IEnumerator routine) { Engine.Step(new Engine.Routine { owner = this, body = routine }); }
         public void StopCoroutine(IEnumerator routine) { Engine.routines.RemoveAll(r => r.body == routine); }
+        public void StopAllCoroutines() { Engine.routines.RemoveAll(r => r.owner == this); }
         public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Routine { owner = this, method = methodName, at = Time.time + time }); }
         public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(r => r.owner == this && r.method == methodName); }
     }
