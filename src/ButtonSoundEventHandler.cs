@@ -25,9 +25,8 @@ public class ButtonSoundEventHandler : UGUIBehaviour
 	
 	private void OnToggle(bool state)
 	{
-		const bool isTrue = true;
 		if (!state) GlobalSounds.PlayGlobal("Reject");
-        else if (state == isTrue) GlobalSounds.PlayGlobal("Accept");
+        else GlobalSounds.PlayGlobal("Accept");
 	}
 	
 	private void OnClick()

@@ -134,7 +134,7 @@ public class Node : MonoBehaviour
 
                 if (this is StartNode)
                 {
-                    foreach (Renderer r in (this as StartNode).GetComponentsInChildren<Renderer>(true))
+                    foreach (Renderer r in GetComponentsInChildren<Renderer>(true))
                     {
                         r.material.SetFloat("_OutlineThickness", 0);
                         highlightUpdated = true;
@@ -160,7 +160,7 @@ public class Node : MonoBehaviour
 
                 if (this is StartNode)
                 {
-                    foreach (Renderer r in (this as StartNode).GetComponentsInChildren<Renderer>(true))
+                    foreach (Renderer r in GetComponentsInChildren<Renderer>(true))
                     {
                         r.material.SetColor("_OutlineColour", currentlyConnectedTo.mainCol + highlightMod);
                         r.material.SetFloat("_OutlineThickness", GameManager.instance.highlightSize);

@@ -6,6 +6,6 @@ public class VersionNumberUpdater : MonoBehaviour {
     // Use this for initialization
     void Start ()
     {
-        GetComponent<Text>().text = "Version " + Application.version.ToString();
+        GetComponent<Text>().text = "Version " + Application.version;
     }
 }
