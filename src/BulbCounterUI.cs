@@ -14,12 +14,12 @@ public class BulbCounterUI : MonoBehaviour {
 
     IEnumerator PopText()
     {
-        float temp = 1.5f;
-        transform.localScale = Vector3.one * temp;
-        while (temp > 1f)
+        float scale = 1.5f;
+        transform.localScale = Vector3.one * scale;
+        while (scale > 1f)
         {
-            temp -= 2 * Time.deltaTime;
-            transform.localScale = Vector3.one * temp ;
+            scale -= 2 * Time.deltaTime;
+            transform.localScale = Vector3.one * scale ;
             yield return null;
         }
     }
