@@ -12,7 +12,7 @@ using UnityEngine.UI;
 using Xunit;
 using static PuzzleTests;
 
-// Jobs 9 and 11-20 of shared/JOBS.md: level labels, decorations, menus, purchases and services.
+// Level labels, decorations, menus, purchases and services.
 public class MenuTests
 {
     static T Find<T>(string name) { return Engine.objects.First(o => o.name == name).GetComponent<T>(); }
